@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty base; TransitionAlpha derives from it.
+/// </summary>
+public class BaseTween : MonoBehaviour {
+		
+}
