@@ -15,7 +15,7 @@ public class TransitionMove : BaseTween
     public bool runOnStart = true;
     public bool oneTime = true;
     public TweenType type = TweenType.Once;
-    public EaseType easing = EaseType.linear;
+    public EaseType easing = EaseType.Linear;
     public UnityEvent completeAction = null;
     
 	public TransitionParams[] transitionParams = null;

@@ -17,7 +17,7 @@ public class TransitionRotate : BaseTween
     /// </summary>
     public bool useDelayInLoop = false;
     public TweenType type = TweenType.Once;
-    public EaseType easing = EaseType.linear;
+    public EaseType easing = EaseType.Linear;
     public UnityEvent completeAction = null;
 
 	public TransitionParams[] transitionParams = null;

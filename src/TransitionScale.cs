@@ -12,7 +12,7 @@ public class TransitionScale : BaseTween {
     public bool runOnEnable = true;
     public bool oneTime = true;
     public TweenType type = TweenType.Once;
-    public EaseType easing = EaseType.linear;
+    public EaseType easing = EaseType.Linear;
     public UnityEvent completeAction = null;
     
 	public TransitionParams[] transitionParams = null;
