@@ -206,6 +206,11 @@ public class DressUpController : MonoBehaviour, IDragHandler, IBeginDragHandler,
 
 	// On collider enter
 	private void OnTriggerEnter2D(Collider2D other){
+        // DragRubExit items are rubbed over their target, not dropped on it.
+        if (actionOnItem == ActionOnItem.DragRubExit)
+        {
+            return;
+        }
         // Matching is by name, not reference, so any collider named like itemToRub counts as a
         // correct drop.
         if (other.name == itemToRub.name)
