@@ -135,7 +135,7 @@ static class Program
         objects(level);
         var bar = Obj("MenuBar", level.gameObject).AddComponent<MenuButtons>();
         bar.btns = new[] { "HomeButton", "SoundButton", "SfxButton" }
-            .Select((button, i) => Move(Img(button, bar.gameObject, null).gameObject, new Vector2(0, 0), new Vector2(0, -100 * (i + 1)), false)).ToArray();
+            .Select((button, i) => Move(Img(button, bar.gameObject, button).gameObject, new Vector2(0, 0), new Vector2(0, -100 * (i + 1)), false)).ToArray();
         bar.soundBtn = bar.btns[1].GetComponent<Image>();
         bar.soundOnSprite = bar.soundBtn.sprite = new Sprite { name = "sound on" };
         bar.soundOffSprite = new Sprite { name = "sound off" };

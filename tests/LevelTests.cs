@@ -427,6 +427,7 @@ public class LevelTests : Scene
         {
             var image = Img(name, prom.gameObject);
             image.enabled = false;
+            image.transform.localScale = new Vector3(0, 0, 0);
             Scale(image.gameObject, 1);
             typeof(PromNightDecoration).GetField(name).SetValue(prom, image);
             return image;

@@ -92,11 +92,15 @@ public abstract class Scene : IDisposable
         return move;
     }
 
+    /// <summary>Set up on the object turned off, as a scene is loaded, so that it does not run on enable.</summary>
     protected static TransitionScale Scale(GameObject go, float to)
     {
+        bool active = go.activeSelf;
+        go.SetActive(false);
         var scale = go.AddComponent<TransitionScale>();
         scale.to = new Vector3(to, to, 1);
         scale.runOnStart = scale.runOnEnable = scale.oneTime = false;
+        go.SetActive(active);
         return scale;
     }
 

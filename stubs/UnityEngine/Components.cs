@@ -22,11 +22,14 @@ namespace UnityEngine
         public bool isPlaying => Engine.time < end;
         public void Play() => Sound(clip, loop ? double.MaxValue : clip.length);
         public void PlayOneShot(AudioClip oneShot) => Sound(oneShot, oneShot.length);
+
+        /// <summary>Stops every clip that the source plays.</summary>
         public void Stop() => end = 0;
 
+        /// <summary>Clips overlap: the source plays until the last one ends.</summary>
         void Sound(AudioClip c, double length)
         {
-            end = Engine.time + length;
+            end = Math.Max(end, Engine.time + length);
             if (!mute) Console.WriteLine("sound: " + c.name);
         }
     }
