@@ -22,7 +22,7 @@ public class LevelTests : Scene
         return bar;
     }
 
-    static float Fill(GameObject bar) => bar.transform.GetChild(0).GetComponent<Image>().fillAmount;
+    static float FillAmount(GameObject bar) => bar.transform.GetChild(0).GetComponent<Image>().fillAmount;
 
     [Fact]
     public void CarRepairToolsDoTheirJobsAndTheLastScratchEndsTheLevel()
@@ -56,7 +56,7 @@ public class LevelTests : Scene
         Engine.BeginDrag(brush.gameObject);
         Assert.False(car.brushHand.activeSelf);
         Rub(brush.gameObject, car.dirtOnCar, 0.5f);
-        Assert.InRange(Fill(brush.barFiller), 0.1f, 0.9f);
+        Assert.InRange(FillAmount(brush.barFiller), 0.1f, 0.9f);
         Assert.Contains("sound: carWashRub", Out);
         Rub(brush.gameObject, car.dirtOnCar, 1);
         Engine.EndDrag(brush.gameObject);
@@ -387,7 +387,7 @@ public class LevelTests : Scene
         Engine.BeginDrag(rub.gameObject);
         Rub(rub.gameObject, rub.itemToRub, 0.5f);
         Assert.True(rub.gameObject.activeSelf && rub.barFiller.activeSelf);
-        Assert.InRange(Fill(rub.barFiller), 0.1f, 0.9f);
+        Assert.InRange(FillAmount(rub.barFiller), 0.1f, 0.9f);
     }
 
     [Fact]
@@ -398,19 +398,19 @@ public class LevelTests : Scene
         Engine.BeginDrag(rub.gameObject);
         Rub(rub.gameObject, rub.itemToRub, 0.3f);
         Engine.Drag(rub.gameObject, new Vector2(2000, 0));
-        float filled = Fill(rub.barFiller);
+        float filled = FillAmount(rub.barFiller);
         Assert.True(filled > 0);
         Engine.Run(1);
-        Assert.Equal(filled, Fill(rub.barFiller));
+        Assert.Equal(filled, FillAmount(rub.barFiller));
 
         Rub(rub.gameObject, rub.itemToRub, 0.3f);
         Engine.EndDrag(rub.gameObject);
         Engine.Run(2);
-        Assert.True(rub.barFiller.activeSelf && Fill(rub.barFiller) > 1);
+        Assert.True(rub.barFiller.activeSelf && FillAmount(rub.barFiller) > 1);
         Engine.Drag(rub.gameObject, rub.itemToRub.transform.position);
         Engine.Run(0.3f);
         Assert.False(rub.barFiller.activeSelf);
-        Assert.Equal(0, Fill(rub.barFiller));
+        Assert.Equal(0, FillAmount(rub.barFiller));
     }
 
     [Fact]

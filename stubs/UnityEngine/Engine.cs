@@ -42,7 +42,7 @@ namespace UnityEngine
             foreach (var m in Running().Where(m => m.started).ToList())
                 if (Runs(m)) Send(m, "Update");
             RunInvokes();
-            foreach (var m in objects.Where(o => o.live).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            foreach (var m in Live().ToList())
             {
                 foreach (var r in m.routines.ToList())
                     if (!r.done && r.frame < frame && r.wake <= time + 1e-6) Step(r);
@@ -81,7 +81,8 @@ namespace UnityEngine
                 if (c is T handler && (!(c is Behaviour b) || b.enabled_)) deliver(handler);
         }
 
-        static IEnumerable<MonoBehaviour> Running() => objects.Where(o => o.live).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(Runs);
+        static IEnumerable<MonoBehaviour> Live() => objects.Where(o => o.live).SelectMany(o => o.components.OfType<MonoBehaviour>());
+        static IEnumerable<MonoBehaviour> Running() => Live().Where(Runs);
         static bool Runs(MonoBehaviour m) => m.gameObject.live && m.enabled_ && !m.destroyed;
 
         internal static void Schedule(MonoBehaviour owner, string method, float delay, float rate) =>
@@ -157,7 +158,7 @@ namespace UnityEngine
             {
                 if (now) { Wake(c); continue; }
                 if (c is Behaviour b && b.enabled_ && c.awoken) Send(c, "OnDisable");
-                if (c is MonoBehaviour m) { m.routines.ForEach(r => r.done = true); m.routines.Clear(); }
+                if (c is MonoBehaviour m) m.StopRoutines();
             }
             foreach (var child in go.transform.children.ToList()) Sync(child.gameObject);
         }
@@ -182,7 +183,7 @@ namespace UnityEngine
             else if (o is Component c)
             {
                 c.gameObject.components.Remove(c);
-                if (c is MonoBehaviour m) { m.CancelInvoke(); m.routines.ForEach(r => r.done = true); }
+                if (c is MonoBehaviour m) { m.CancelInvoke(); m.StopRoutines(); }
             }
             o.destroyed = true;
         }

@@ -69,6 +69,12 @@ namespace UnityEngine
         {
             foreach (var r in routines.Where(r => r.name == methodName)) r.done = true;
         }
+
+        internal void StopRoutines()
+        {
+            routines.ForEach(r => r.done = true);
+            routines.Clear();
+        }
     }
 
     public class GameObject : Object
