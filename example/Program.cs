@@ -4,11 +4,13 @@
 //   <Component> <Method> [number]   a tap: calls that public method on the active component of that class
 //   wait <seconds>                  runs frames for that long
 //   show                            prints the active objects under the Canvas: the screen, in words
+//   drag <item> to <target> [for <seconds>]   drags the item onto the target and holds it there, then lets go
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using State = GameManager.GameState;
@@ -47,12 +49,15 @@ static class Program
             new CARevmobFullScreen { appIds = new[] { "placeholder-app-id" }, type = AdNetworkType.RevmobFullScreen },
             new CARevmobPopup { appIds = new[] { "placeholder-app-id" }, type = AdNetworkType.RevmobPopup },
             new CARevmobVideo { appIds = new[] { "placeholder-app-id" }, type = AdNetworkType.RevmobVideo },
+            new CAKidozRewardedVideo { appKey = "placeholder-app-key", developerID = "placeholder-developer", type = AdNetworkType.KidozRewardedVideo },
+            new CARevmobRewardedVideo { appIds = new[] { "placeholder-app-id" }, type = AdNetworkType.RevmobRewardedVideo },
+            new CARewardedVideo { appKey = "placeholder-app-key", type = AdNetworkType.RewardedVideo },
         };
 
         Obj("MenuManager", null).AddComponent<MenuManager>().menuPrefabs = new BaseMenu[]
         {
             MainMenu(), LevelMap(), Menu<BaseMenu>("Store", State.Store), StartPopUp(),
-            Level<CarRepair>("CarRepair", State.CarRepair, l => l.brushHand = Obj("BrushHand", l.gameObject, false)),
+            Level<CarRepair>("CarRepair", State.CarRepair, CarRepairScene),
             Level<HiddenGirlScene>("HiddenGirl", State.HiddenGirl, l => l.firstHand = Obj("FirstHand", l.gameObject, false)),
             Level<LabCleaning>("LabCleaning", State.LabCleaning, l => l.firstHand = Obj("FirstHand", l.gameObject, false)),
             Level<CafeteriaScene>("Cafe", State.Cafe, l => { }),
@@ -126,6 +131,77 @@ static class Program
         popup.textToType = story.AddComponent<UITextTypeWriter>();
         popup.textToType.speed = 0.05f;
         return popup;
+    }
+
+    /// <summary>
+    /// Level 1: the car and its targets above, the tools below, and the popups that the tools open. Only
+    /// the dragged tool's own target reacts to it, and no tool rests on its target.
+    /// </summary>
+    static void CarRepairScene(CarRepair car)
+    {
+        GameObject level = car.gameObject;
+        car.dirtOnCar = Spot("Dirt", level, 0, 250, 200, 80);
+        var brush = Tool("Brush", level, -400, car.dirtOnCar);
+        brush.actionOnItem = CarRepairController.ActionOnItem.DragRubExit;
+        brush.barFiller = Obj("Bar", level, false);
+        brush.barFiller.transform.localPosition = new Vector3(-400, -200, 0);
+        Img("Fill", brush.barFiller, "bar fill").fillAmount = 0;
+        brush.timeToCompleteRubbing = 0.15f;
+        car.brushHand = Obj("BrushHand", level, false);
+
+        var screw = Tool("screw", level, -250, Spot("Tyre", level, -350, 150, 80, 80));
+        screw.enabled = false;
+        car.dragableScrew = screw.gameObject;
+        car.tyreHand = Obj("TyreHand", level, false);
+        car.tyreRepairPopUp = Img("TyreRepairPopUp", level, "tyre popup").gameObject;
+        GameObject tyre = car.tyreRepairPopUp;
+        GameObject[] nuts = new[] { -100, 100 }.SelectMany(x => new[] { Spot("Nut", tyre, x, 100), Spot("Nut", tyre, x, -100) }).ToArray();
+        Tool("screw drive", tyre, -300, nuts[0], -250);
+        car.screwHand = Obj("ScrewHand", tyre);
+        car.nutOnGround = Enumerable.Range(0, 5).Select(i => Obj("NutOnGround", tyre, false)).ToArray();
+        car.screwDriver = Img("ScrewDriver", tyre, "screwdriver").gameObject;
+        Move(car.screwDriver, new Vector2(0, -800), new Vector2(300, 0), true);
+        car.pussTyre = Img("PussTyre", tyre, "tyre").gameObject;
+        Scale(car.pussTyre, 1, 1.3f, false);
+        tyre.SetActive(false);
+
+        Tool("blub", level, -100, Spot("Light", level, 350, 250));
+        car.bulbHand = Obj("BulbHand", level, false);
+        car.blubPopUp = Img("BulbPopUp", level, "bulb popup").gameObject;
+        car.blubPopUp.SetActive(false);
+
+        Tool("wire", level, 50, Spot("Socket", level, 350, 50));
+        car.wireHand = Obj("WireHand", level, false);
+        car.wirePopUp = Img("WirePopUp", level, "wire popup").gameObject;
+        GameObject port = Spot("Port", car.wirePopUp, 0, 200);
+        string[] ends = { "yellow left", "yellow right", "red left", "red right", "Green left", "green right" };
+        for (int i = 0; i < ends.Length; i++) Tool(ends[i], car.wirePopUp, -250 + 100 * i, port, -200);
+        GameObject[] joined = ends.Select(end => Img(end + " joined", car.wirePopUp, "wire joined").gameObject).ToArray();
+        foreach (var end in joined) end.SetActive(false);
+        (car.yellowLeft, car.yellowRight, car.redLeft, car.redRight, car.greenLeft, car.greenRight) = (joined[0], joined[1], joined[2], joined[3], joined[4], joined[5]);
+        car.wirePopUp.SetActive(false);
+
+        GameObject[] scratches = Enumerable.Range(0, 4).Select(i => Spot("Scratch", level, -150 + 100 * i, 100)).ToArray();
+        Tool("ScratchRemove", level, 200, scratches[0]);
+        car.scratchHand = new[] { Obj("ScratchHand", level, false) };
+        car.sprayAnimation = Obj("SprayAnimation", level, false);
+    }
+
+    /// <summary>A draggable tool on a row, which reacts to objects named as its target.</summary>
+    static CarRepairController Tool(string name, GameObject parent, float x, GameObject target, float y = -300)
+    {
+        var tool = Spot(name, parent, x, y).AddComponent<CarRepairController>();
+        tool.itemToRub = target;
+        return tool;
+    }
+
+    /// <summary>An image with a box collider at a place in its parent.</summary>
+    static GameObject Spot(string name, GameObject parent, float x, float y, float width = 50, float height = 50)
+    {
+        var spot = Img(name, parent, name).gameObject;
+        spot.transform.localPosition = new Vector3(x, y, 0);
+        spot.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
+        return spot;
     }
 
     /// <summary>A level's menu, with the objects its start touches and the in-game menu bar.</summary>
@@ -210,6 +286,13 @@ static class Program
             Show(canvas.transform, "");
             return;
         }
+        Match drag = Regex.Match(line.Trim(), @"^drag (.+?) to (.+?)(?: for (\S+))?$");
+        seconds = 0;
+        if (drag.Success && (!drag.Groups[3].Success || float.TryParse(drag.Groups[3].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)))
+        {
+            Drag(drag.Groups[1].Value, drag.Groups[2].Value, seconds);
+            return;
+        }
         Type type = typeof(GameManager).Assembly.GetType(words[0]);
         MethodInfo method = words.Length > 1 ? type?.GetMethod(words[1], BindingFlags.Public | BindingFlags.Instance) : null;
         int number = 0;
@@ -236,6 +319,29 @@ static class Program
         }
     }
 
+    /// <summary>As the event system delivers a drag: down on the item, over the target every frame, then up.</summary>
+    static void Drag(string itemName, string targetName, float seconds)
+    {
+        GameObject item = Named(canvas.transform, itemName).FirstOrDefault(), target = Named(canvas.transform, targetName).FirstOrDefault();
+        if (item == null || target == null)
+        {
+            Console.WriteLine("no active " + (item == null ? itemName : targetName));
+            return;
+        }
+        Vector2 point = target.transform.position;
+        Engine.BeginDrag(item);
+        for (int i = 0, frames = Math.Max(1, (int)Math.Round(seconds / Engine.step)); i < frames; i++) Engine.Drag(item, point);
+        Engine.EndDrag(item);
+    }
+
+    static IEnumerable<GameObject> Named(Transform t, string name)
+    {
+        if (!t.gameObject.activeInHierarchy) yield break;
+        if (t.name == name) yield return t.gameObject;
+        for (int i = 0; i < t.childCount; i++)
+            foreach (var go in Named(t.GetChild(i), name)) yield return go;
+    }
+
     static IEnumerable<Component> Active(Transform t, Type type)
     {
         if (!t.gameObject.activeInHierarchy) yield break;
@@ -255,6 +361,7 @@ static class Program
             var text = go.GetComponent<Text>();
             Console.WriteLine(indent + go.name
                 + (image != null && image.enabled ? " [" + (image.sprite != null ? image.sprite.name : "no sprite") + "]" : "")
+                + (image != null && image.enabled && image.fillAmount < 1 ? " " + Math.Round(image.fillAmount * 100) + "% filled" : "")
                 + (text != null ? " \"" + text.text + "\"" : ""));
             Show(go.transform, indent + "  ");
         }

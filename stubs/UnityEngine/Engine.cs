@@ -37,8 +37,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = step * Time.timeScale;
             time += Time.deltaTime;
-            foreach (var m in Running().Where(m => !m.started).ToList())
-                if (Runs(m)) { m.started = true; Send(m, "Start"); }
+            Starts();
             foreach (var m in Running().Where(m => m.started).ToList())
                 if (Runs(m)) Send(m, "Update");
             RunInvokes();
@@ -74,11 +73,20 @@ namespace UnityEngine
 
         public static void EndDrag(GameObject target) => Dispatch<IEndDragHandler>(target, h => h.OnEndDrag(new PointerEventData()));
 
+        /// <summary>Input comes after the frame's pending Starts; an exception in a handler is printed, as in Unity.</summary>
         static void Dispatch<T>(GameObject target, Action<T> deliver)
         {
+            Starts();
             if (!target.live) return;
             foreach (var c in target.components.ToList())
-                if (c is T handler && (!(c is Behaviour b) || b.enabled_)) deliver(handler);
+                if (c is T handler && (!(c is Behaviour b) || b.enabled_))
+                    try { deliver(handler); } catch (Exception e) { Report(e); }
+        }
+
+        static void Starts()
+        {
+            foreach (var m in Running().Where(m => !m.started).ToList())
+                if (Runs(m)) { m.started = true; Send(m, "Start"); }
         }
 
         static IEnumerable<MonoBehaviour> Live() => objects.Where(o => o.live).SelectMany(o => o.components.OfType<MonoBehaviour>());
