@@ -287,10 +287,10 @@ static class Program
             return;
         }
         Match drag = Regex.Match(line.Trim(), @"^drag (.+?) to (.+?)(?: for (\S+))?$");
-        seconds = 0;
-        if (drag.Success && (!drag.Groups[3].Success || float.TryParse(drag.Groups[3].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)))
+        float held = 0;
+        if (drag.Success && (!drag.Groups[3].Success || float.TryParse(drag.Groups[3].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out held)))
         {
-            Drag(drag.Groups[1].Value, drag.Groups[2].Value, seconds);
+            Drag(drag.Groups[1].Value, drag.Groups[2].Value, held);
             return;
         }
         Type type = typeof(GameManager).Assembly.GetType(words[0]);
@@ -334,13 +334,8 @@ static class Program
         Engine.EndDrag(item);
     }
 
-    static IEnumerable<GameObject> Named(Transform t, string name)
-    {
-        if (!t.gameObject.activeInHierarchy) yield break;
-        if (t.name == name) yield return t.gameObject;
-        for (int i = 0; i < t.childCount; i++)
-            foreach (var go in Named(t.GetChild(i), name)) yield return go;
-    }
+    static IEnumerable<GameObject> Named(Transform t, string name) =>
+        Active(t, typeof(Transform)).Where(c => c.name == name).Select(c => c.gameObject);
 
     static IEnumerable<Component> Active(Transform t, Type type)
     {

@@ -71,7 +71,6 @@ public class LevelTests : Scene
         {
             var item = Item<CarRepairController>(tool);
             item.itemToRub = Spot(target, 500);
-            Engine.Frame();
             DragTo(item.gameObject, item.itemToRub);
             Assert.True(popup.activeSelf);
         }
