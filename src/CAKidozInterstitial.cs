@@ -26,7 +26,7 @@ public class CAKidozInterstitial : AdNetwork {
     public override bool showAd(int sceneID) {
         int retval = KidozSDK.Kidoz.showInterstitial();
         Debug.Log("public override bool showAd " + retval);
-        return true;
+        return retval == 1;
 	}
 
 	public override bool IsAdAvailable (int sceneID)

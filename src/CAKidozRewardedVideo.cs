@@ -24,7 +24,7 @@ public class CAKidozRewardedVideo : AdNetwork {
 
     public override bool showAd(int sceneID) {
         int retval = KidozSDK.Kidoz.showRewarded();
-        return true;
+        return retval == 1;
     }
 
 	public override bool IsAdAvailable (int sceneID)

@@ -112,8 +112,12 @@ public class CakeMakingController : MonoBehaviour, IDragHandler, IBeginDragHandl
                 // Called by string name, 5 s after the mixer lands on the bowl.
                 Invoke("RemoveMixerTool", 5);
             }
-            // This runs for every matching item, including the tray, before the tray branch below.
-            gameObject.SetActive(false);
+            // Every matching item but the mixer tool is hidden here, the tray too, before the tray
+            // branch below; the mixer tool stays over the bowl until RemoveMixerTool.
+            if (transform.name != "mixer tool")
+            {
+                gameObject.SetActive(false);
+            }
             if (transform.name == "tray")
             {
                 Oven.Instance.cakeInsideOven[0].SetActive(true);

@@ -293,9 +293,8 @@ public class CarRepairController : MonoBehaviour, IDragHandler, IBeginDragHandle
 				CancelInvoke ("StartFillingBar");
 				// The short delay lets the full bar stay visible before it is emptied and hidden.
 				Invoke ("ResetBarFiller", 0.2f);
-				// localPosition is set from a world position captured in OnBeginDrag, so it only
-				// matches the start when both spaces coincide.
-				GetComponent<RectTransform> ().localPosition = startPosition;
+				// The tool goes back to the world position captured in OnBeginDrag.
+				GetComponent<RectTransform> ().position = startPosition;
 			
 				if (transform.name == "Brush") {
 					SoundManager.Instance.Play_OneShot (SoundManager.Instance.sparkles);

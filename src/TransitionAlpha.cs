@@ -115,11 +115,11 @@ public class TransitionAlpha : BaseTween {
 				break;
 				
 			case TweenType.Loop:
-				t_ = 0.0f;
+				// Loop jumps back to the start value and time, reading dir_ so a reversed loop restarts
+				// at to and duration.
+				t_ = dir_ == 1 ? 0.0f : currentParam_.duration;
 
 				temp_ = target;
-				// Loop jumps back to the start value, reading dir_ so a reversed loop restarts at
-				// to.
 				temp_.a = dir_ == 1 ? from : to;
 				target = temp_;
 

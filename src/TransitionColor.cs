@@ -119,9 +119,9 @@ public class TransitionColor : BaseTween
                     completeAction.RemoveAllListeners();
                     break;
                 case TweenType.Loop:
-                    t_ = 0;
-                    // Loop jumps straight back to the start colour; with dir_ at -1 that start is
-                    // the "to" colour.
+                    // Loop jumps straight back to the start colour and time; with dir_ at -1 that
+                    // start is the "to" colour at duration.
+                    t_ = dir_ == 1 ? 0 : currentParam_.duration;
                     target = dir_ == 1 ? from : to;
                     completeAction.Invoke();
                     break;

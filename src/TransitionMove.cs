@@ -63,21 +63,21 @@ public class TransitionMove : BaseTween
             {
                 case TweenType.Once:
                     isRunning_ = false;
-                    // Only the Once branch swallows exceptions from listeners; Loop and PingPong
-                    // let them propagate out of Update.
+                    // An exception from a listener propagates out of Update, as in Loop and PingPong,
+                    // and the listeners are removed all the same.
                     try
                     {
                         completeAction.Invoke();
-                        completeAction.RemoveAllListeners();
                     }
-                    catch (Exception)
+                    finally
                     {
+                        completeAction.RemoveAllListeners();
                     }
                     break;
                 case TweenType.Loop:
-                    t_ = 0;
-                    // Loop restarts from the start point; when running in reverse that point is
-                    // "to".
+                    // Loop restarts from the start point and time; when running in reverse that point
+                    // is "to" and the time is duration.
+                    t_ = dir_ == 1 ? 0 : currentParam_.duration;
                     rectTransform_.anchoredPosition  = dir_ == 1 ? from : to;
                     completeAction.Invoke();
                     break;

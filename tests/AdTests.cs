@@ -57,6 +57,19 @@ public class AdTests : Scene
         Assert.Contains("interstitial shown", Out);
     }
 
+    [Fact]
+    public void KidozWithNoAdLeftSaysSoAndTheNextNetworkShows()
+    {
+        var ads = Add<ConsoliAds>("ConsoliAds");
+        ads.adNetworks = new AdNetwork[] { new CAKidozInterstitial { type = AdNetworkType.KidozInterstitial }, new CARevmobFullScreen() };
+        Engine.Run(0.1f);
+        ads.Show(0);
+        ads.Show(0);
+        Assert.Contains("ad: KidozInterstitial interstitial shown", Out);
+        Assert.EndsWith("ad: RevMob full screen shown\n", Out);
+        Assert.False(new CAKidozRewardedVideo().showAd(0));
+    }
+
     [Theory]
     [InlineData(typeof(CARevmobFullScreen), "full screen")]
     [InlineData(typeof(CARevmobPopup), "popup")]

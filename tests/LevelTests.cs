@@ -243,7 +243,9 @@ public class LevelTests : Scene
         Engine.Drag(tool.gameObject, new Vector2(2000, 0));
         Assert.Equal("mixerIdle", animator.state);
         Engine.Drag(tool.gameObject, bowl.transform.position);
-        Assert.True(mixer.cakeMixer.activeSelf && mixer.nextButton.activeSelf);
+        Assert.True(mixer.cakeMixer.activeSelf && mixer.nextButton.activeSelf && tool.gameObject.activeSelf);
+        Engine.EndDrag(tool.gameObject);
+        Engine.Run(5.1f);
         Assert.False(tool.gameObject.activeSelf);
 
         DragTo(tray.gameObject, tray.itemDropBase);

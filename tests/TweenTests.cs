@@ -88,4 +88,36 @@ public class TweenTests : Scene
         Engine.Run(1.3f);
         Assert.Equal(2, completed);
     }
+
+    [Fact]
+    public void ReversedLoopsRestartFromTheirEndEachCycle()
+    {
+        var go = Img("Looped").gameObject;
+        var move = Move(go, 10, 0);
+        var scale = Scale(go, 2);
+        var rotate = go.AddComponent<TransitionRotate>();
+        rotate.to = 90;
+        var color = go.AddComponent<TransitionColor>();
+        color.to = new Color(1, 0, 0, 1);
+        var group = Add<CanvasGroup>("Faded");
+        var alpha = group.gameObject.AddComponent<TransitionAlpha>();
+        alpha.to = 0.5f;
+        rotate.runOnStart = rotate.oneTime = color.runOnStart = color.oneTime = alpha.runOnStart = alpha.oneTime = false;
+        move.type = scale.type = rotate.type = color.type = alpha.type = TweenType.Loop;
+        foreach (var action in new[] { move.completeAction, scale.completeAction, rotate.completeAction, color.completeAction, alpha.completeAction })
+            action.AddListener(() => completed++);
+        move.playReverse();
+        scale.playReverse();
+        rotate.playReverse();
+        color.start(false);
+        alpha.playReverse();
+
+        Engine.Run(1.5f);
+        Assert.Equal(5, completed);
+        Assert.InRange(X(move), 4, 6);
+        Assert.InRange(go.transform.localScale.x, 0.8f, 1.2f);
+        Assert.InRange(go.transform.eulerAngles.z, 40, 50);
+        Assert.InRange(go.GetComponent<Image>().color.g, 0.4f, 0.6f);
+        Assert.InRange(group.alpha, 0.7f, 0.8f);
+    }
 }

@@ -27,15 +27,12 @@ public class ConsoliAds : MonoBehaviour
             network.requestAd(sceneID);
     }
 
-    /// <summary>Shows through the first network that has an ad for the scene.</summary>
+    /// <summary>Shows through the first network that has an ad for the scene and shows it.</summary>
     public void Show(int sceneID)
     {
         foreach (AdNetwork network in adNetworks)
-            if (network.IsAdAvailable(sceneID))
-            {
-                network.showAd(sceneID);
+            if (network.IsAdAvailable(sceneID) && network.showAd(sceneID))
                 return;
-            }
     }
 
     public void onInterstitialAdShown(AdNetworkType type) => Report(type, "interstitial shown");
