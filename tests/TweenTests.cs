@@ -6,6 +6,20 @@ public class TweenTests : Scene
 {
     int completed;
 
+    /// <summary>A rotation and a colour tween beside move and scale, an alpha tween on a CanvasGroup of its own; every end is counted.</summary>
+    (TransitionRotate, TransitionColor, TransitionAlpha) Tweens(GameObject go, TransitionMove move, TransitionScale scale)
+    {
+        var rotate = go.AddComponent<TransitionRotate>();
+        rotate.to = 90;
+        var color = go.AddComponent<TransitionColor>();
+        color.to = new Color(1, 0, 0, 1);
+        var alpha = Add<CanvasGroup>("Faded").gameObject.AddComponent<TransitionAlpha>();
+        alpha.to = 0.25f;
+        foreach (var action in new[] { move.completeAction, scale.completeAction, rotate.completeAction, color.completeAction, alpha.completeAction })
+            action.AddListener(() => completed++);
+        return (rotate, color, alpha);
+    }
+
     [Fact]
     public void EachTweenReachesItsEndAndCallsItsCompleteAction()
     {
@@ -15,15 +29,8 @@ public class TweenTests : Scene
         move.to = new Vector2(10, 20);
         var scale = go.AddComponent<TransitionScale>();
         scale.to = new Vector3(2, 2, 1);
-        var rotate = go.AddComponent<TransitionRotate>();
-        rotate.to = 90;
-        var color = go.AddComponent<TransitionColor>();
-        color.to = new Color(1, 0, 0, 1);
-        var group = Add<CanvasGroup>("Faded");
-        var alpha = group.gameObject.AddComponent<TransitionAlpha>();
-        alpha.to = 0.25f;
-        foreach (var action in new[] { move.completeAction, scale.completeAction, rotate.completeAction, color.completeAction, alpha.completeAction })
-            action.AddListener(() => completed++);
+        var (rotate, color, alpha) = Tweens(go, move, scale);
+        var group = alpha.GetComponent<CanvasGroup>();
 
         Engine.Run(0.5f);
         Assert.InRange(move.GetComponent<RectTransform>().anchoredPosition.x, 4, 6);
@@ -95,17 +102,9 @@ public class TweenTests : Scene
         var go = Img("Looped").gameObject;
         var move = Move(go, 10, 0);
         var scale = Scale(go, 2);
-        var rotate = go.AddComponent<TransitionRotate>();
-        rotate.to = 90;
-        var color = go.AddComponent<TransitionColor>();
-        color.to = new Color(1, 0, 0, 1);
-        var group = Add<CanvasGroup>("Faded");
-        var alpha = group.gameObject.AddComponent<TransitionAlpha>();
-        alpha.to = 0.5f;
+        var (rotate, color, alpha) = Tweens(go, move, scale);
         rotate.runOnStart = rotate.oneTime = color.runOnStart = color.oneTime = alpha.runOnStart = alpha.oneTime = false;
         move.type = scale.type = rotate.type = color.type = alpha.type = TweenType.Loop;
-        foreach (var action in new[] { move.completeAction, scale.completeAction, rotate.completeAction, color.completeAction, alpha.completeAction })
-            action.AddListener(() => completed++);
         move.playReverse();
         scale.playReverse();
         rotate.playReverse();
@@ -118,6 +117,6 @@ public class TweenTests : Scene
         Assert.InRange(go.transform.localScale.x, 0.8f, 1.2f);
         Assert.InRange(go.transform.eulerAngles.z, 40, 50);
         Assert.InRange(go.GetComponent<Image>().color.g, 0.4f, 0.6f);
-        Assert.InRange(group.alpha, 0.7f, 0.8f);
+        Assert.InRange(alpha.GetComponent<CanvasGroup>().alpha, 0.55f, 0.7f);
     }
 }
