@@ -166,9 +166,7 @@ public class TransitionAlpha : BaseTween {
 			currentParam_.delay = 0.0f;
 			isRunning_ = true;
 		} else {
-			// Invoke needs a method name; this takes it from the delegate rather than a string
-			// literal.
-			Invoke (new System.Action (delayStart).Method.Name, currentParam_.delay);
+			Invoke ("delayStart", currentParam_.delay);
 		}
 	}
 
