@@ -71,7 +71,6 @@ public class CafeteriaItems : MonoBehaviour, IDragHandler, IBeginDragHandler, IE
     }
     public void OnEndDrag(PointerEventData eventData)
     {
-        Vector3 endPosition = GetComponent<RectTransform>().localPosition;
         // Items always spring back; the task reacts only to trigger contact during the drag.
         GetComponent<RectTransform>().localPosition = startPosition;
     }
@@ -94,7 +93,6 @@ public class CafeteriaItems : MonoBehaviour, IDragHandler, IBeginDragHandler, IE
                 {
                     CafeteriaScene.Instance.mainGridItems[0].enabled = false;
                     CafeteriaScene.Instance.mainGridItems[1].enabled = true;
-                    Vector3 endPosition = GetComponent<RectTransform>().localPosition;
                     GetComponent<RectTransform>().localPosition = startPosition;
                     CafeteriaScene.Instance.spongeHand.SetActive(false);
                     CafeteriaScene.Instance.cardHand.SetActive(true);

@@ -42,7 +42,7 @@ public class CakeMakingController : MonoBehaviour, IDragHandler, IBeginDragHandl
         {
             // tempParent is a single shared slot on Mixer. It holds the parent of the item being
             // dragged so OnEndDrag can put the item back.
-            Mixer.Instance.tempParent = transform.transform.parent;
+            Mixer.Instance.tempParent = transform.parent;
             // The item is moved under finalParent while dragged; the mixer tool and tray keep
             // their own parent.
             transform.SetParent(Mixer.Instance.finalParent);
@@ -59,8 +59,6 @@ public class CakeMakingController : MonoBehaviour, IDragHandler, IBeginDragHandl
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        Vector3 pos = GetComponent<RectTransform>().localPosition;
-
         // Items snap back to where the drag began, except SimpleDragDrop items and the mixer tool,
         // which stay where dropped.
         if (actionOnItem != ActionOnItem.SimpleDragDrop && transform.name != "mixer tool")
@@ -72,7 +70,7 @@ public class CakeMakingController : MonoBehaviour, IDragHandler, IBeginDragHandl
         {
             // An alpha of 1 out of 255 leaves the item almost transparent after the drag.
             gameObject.GetComponent<Image>().color = new Color32(255, 255, 255, 1);
-            transform.transform.SetParent(Mixer.Instance.tempParent);
+            transform.SetParent(Mixer.Instance.tempParent);
         }
     }
 
