@@ -23,8 +23,7 @@ public class CAKidozRewardedVideo : AdNetwork {
     }
 
     public override bool showAd(int sceneID) {
-        int retval = KidozSDK.Kidoz.showRewarded();
-        return retval == 1;
+        return KidozSDK.Kidoz.showRewarded() == 1;
     }
 
 	public override bool IsAdAvailable (int sceneID)

@@ -21,8 +21,7 @@ class CARevmobFullScreen : AdNetwork {
 
 	public override bool showAd (int sceneID)
 	{
-		bool retval = CARevmobAdManager.Instance.showFullScreen ();
-		return retval;
+		return CARevmobAdManager.Instance.showFullScreen ();
 	}
 
 

@@ -21,8 +21,7 @@ class CARevmobPopup : AdNetwork {
 
 	public override bool showAd (int sceneID)
 	{
-		bool retval = CARevmobAdManager.Instance.showPopup ();
-		return retval;
+		return CARevmobAdManager.Instance.showPopup ();
 	}
 
 

@@ -21,8 +21,7 @@ class CARevmobRewardedVideo : AdNetwork {
 
 	public override bool showAd (int sceneID)
 	{
-		bool retval = CARevmobAdManager.Instance.showRewardedVideo ();
-		return retval;
+		return CARevmobAdManager.Instance.showRewardedVideo ();
 	}
 
 

@@ -20,8 +20,7 @@ class CARevmobVideo : AdNetwork {
 
 	public override bool showAd (int sceneID)
 	{
-		bool retval = CARevmobAdManager.Instance.showVideo ();
-		return retval;
+		return CARevmobAdManager.Instance.showVideo ();
 	}
 
 

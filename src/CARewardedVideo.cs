@@ -23,8 +23,7 @@ public class CARewardedVideo : AdNetwork
 
 	public override bool showAd (int sceneID)
 	{
-		bool retval =	CAWrapper.showRewardedVideo (sceneID);
-		return retval;
+		return CAWrapper.showRewardedVideo (sceneID);
 	}
 
 	public override bool IsAdAvailable (int sceneID)
