@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty base; TransitionAlpha derives from it.
+/// Empty base of the five tweens (TransitionAlpha, TransitionColor, TransitionMove, TransitionRotate,
+/// TransitionScale).
 /// </summary>
 public class BaseTween : MonoBehaviour {
 		

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using System;
 
 /// <summary>
 /// Moves anchoredPosition, so from and to are in anchor space, not world space.

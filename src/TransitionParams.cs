@@ -3,8 +3,7 @@ using UnityEngine.UI;
 using System;
 
 /// <summary>
-/// One timing preset; TransitionAlpha copies its own fields into this when no preset index is
-/// given.
+/// One timing preset; a tween copies its own fields into this when no preset index is given.
 /// </summary>
 [Serializable]
 public class TransitionParams {
